@@ -52,9 +52,9 @@ namespace Kuineator.Tools
         public void AddWindow(string path,StreamReader read)
         {
             String str = read.ReadToEnd();
-            // The tab title is the text after the last backslash: "a\b\c.txt" gives "c.txt". With
-            // no backslash, -1 + 1 = 0 keeps the whole path. The full path is stored separately.
-            EditWindow wk = new EditWindow(path.Remove(0, path.LastIndexOf("\\") + 1),str);
+            // The tab title is the text after the last directory separator: "a/b/c.txt" gives
+            // "c.txt". With none, -1 + 1 = 0 keeps the whole path. The full path is stored separately.
+            EditWindow wk = new EditWindow(path.Remove(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1),str);
             wk.path = path;
             wk.Show(pn, DockState.Document);
             pn.ActiveContentChanged += new EventHandler(wk.EditWindow_Deactivate);
@@ -72,13 +72,15 @@ namespace Kuineator.Tools
             if (pn.ActiveContent != null)
             {
                 ((EditWindow)pn.ActiveContent).WindowSave();
+                this.tabs.Remove((EditWindow)pn.ActiveContent);
                 ((EditWindow)pn.ActiveContent).Dispose();
             }
         }
         //削除　アクティブ以外
         public void OtherRemoveWindow()
         {
-
+            if (pn.ActiveContent != null)
+                this.OtherRemoveWindow((EditWindow)pn.ActiveContent);
         }
 
         /// <summary>

@@ -53,14 +53,14 @@ namespace Kuineator.Tools
         private List<string> PluginStorages;
 
         /// <summary>
-        /// The path must contain a backslash, because currentpath is everything before the last
-        /// one: "a\b\p.txt" gives "a\b". Without one, Remove(-1) throws. Parsing runs last, once
-        /// every list exists.
+        /// The path must contain a directory separator, because currentpath is everything before
+        /// the last one: "a/b/p.txt" gives "a/b". Without one, Remove(-1) throws. Parsing runs last,
+        /// once every list exists.
         /// </summary>
         public Project(string path)
         {
             this.filepath = path;
-            this.currentpath = path.Remove(path.LastIndexOf("\\"));
+            this.currentpath = path.Remove(path.LastIndexOf(Path.DirectorySeparatorChar));
             this.configs = new List<string>();
             this.OutputOptions = new List<string>();
             this.BuildOptions = new List<string>();
