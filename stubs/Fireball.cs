@@ -115,8 +115,8 @@ namespace Fireball.Windows.Forms
     using Fireball.Syntax;
 
     /// <summary>
-    /// Edits a SyntaxDocument in a text area: typing changes the document, and a change made to
-    /// the document shows at once with the caret kept. The auto-completion list lies over the text
+    /// Edits a SyntaxDocument in a text area that breaks rows with '\n': typing changes the
+    /// document, and a change made to the document shows at once with the caret kept. The auto-completion list lies over the text
     /// at AutoListPosition; double-click, or Enter on a selected item, puts the item in place of
     /// the word before the caret.
     /// </summary>
@@ -221,7 +221,8 @@ namespace Fireball.Windows.Forms
             int index = Math.Min(this.autoListPosition.Column, lines[row].Length);
             for (int i = 0; i < row; i++)
             {
-                index += lines[i].Length + 1;
+                // The text area breaks rows with '\n' alone, where each of these rows has its '\r'.
+                index += lines[i].Length;
             }
             Point point = this.textBox.GetPositionFromCharIndex(Math.Min(index, this.textBox.TextLength));
             this.autoList.Location = new Point(point.X, point.Y + this.textBox.Font.Height);
@@ -230,17 +231,18 @@ namespace Fireball.Windows.Forms
 
         private void document_Change(object sender, EventArgs e)
         {
-            if (this.textBox.Text != this.document.Text)
+            string text = this.document.Text.Replace("\r\n", "\n");
+            if (this.textBox.Text.Replace("\r\n", "\n") != text)
             {
                 int caret = this.textBox.SelectionStart;
-                this.textBox.Text = this.document.Text;
+                this.textBox.Text = text;
                 this.textBox.SelectionStart = Math.Min(caret, this.textBox.TextLength);
             }
         }
 
         private void textBox_TextChanged(object sender, EventArgs e)
         {
-            if (this.document != null && this.textBox.Text != this.document.Text)
+            if (this.document != null && this.textBox.Text.Replace("\r\n", "\n") != this.document.Text.Replace("\r\n", "\n"))
                 this.document.Text = this.textBox.Text;
         }
 
