@@ -126,6 +126,9 @@ namespace Kuineator
         private void printPreviewToolStripMenuItem_Click(object sender, EventArgs e)
         {
             PrintControl.printPreview(this.printmag);
+            // Mono's preview leaves its own controller on the document, so the next print or
+            // preview would go to the old preview.
+            this.printmag.doc_set.PrintController = new StandardPrintController();
         }
 
         private void pageSetupToolStripMenuItem_Click(object sender, EventArgs e)
@@ -139,8 +142,9 @@ namespace Kuineator
         }
 
         /// <summary>
-        /// Draws the active tab's lines from the top margin down, one line each, and asks for
-        /// another page while lines remain. With no active tab the page stays blank.
+        /// Draws the active tab's lines from the top margin down, one line each, clipped to the
+        /// margins, and asks for another page while lines remain. With no active tab the page
+        /// stays blank.
         /// </summary>
         private void doc_set_PrintPage(object sender, PrintPageEventArgs e)
         {
@@ -149,10 +153,10 @@ namespace Kuineator
                 return;
             float height = this.Font.GetHeight(e.Graphics);
             float y = e.MarginBounds.Top;
+            e.Graphics.SetClip(e.MarginBounds);
             for (; this.printline < doc.Lines.Length && y + height <= e.MarginBounds.Bottom; this.printline++)
             {
-                e.Graphics.DrawString(doc.Lines[this.printline].Replace("\r", ""), this.Font, Brushes.Black,
-                    new RectangleF(e.MarginBounds.Left, y, e.MarginBounds.Width, height));
+                e.Graphics.DrawString(doc.Lines[this.printline].Replace("\r", ""), this.Font, Brushes.Black, e.MarginBounds.Left, y);
                 y += height;
             }
             e.HasMorePages = this.printline < doc.Lines.Length;

@@ -34,6 +34,35 @@ namespace Kuineator.Tests
         }
 
         [Fact]
+        public void PrintPutsTheActiveTabsTextOnThePdfPrinter()
+        {
+            string marker = "printed " + DateTime.Now.Ticks;
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            using (Kuineator form = Ui.Start())
+            {
+                Ui.Click(form, "ファイル", "新規作成");
+                Ui.Active(form).syntaxDocument1.Text = marker;
+                form.printmag.doc_set.PrintController = new StandardPrintController();
+                form.printmag.doc_set.Print();
+            }
+            for (int i = 0; i < 60; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+                foreach (string pdf in Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf") : new string[0])
+                {
+                    if (File.GetLastWriteTime(pdf) < start)
+                        continue;
+                    System.Diagnostics.Process text = System.Diagnostics.Process.Start(
+                        new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
+                    if (text.StandardOutput.ReadToEnd().Contains(marker))
+                        return;
+                }
+            }
+            Assert.True(false, "no PDF in " + dir + " holds " + marker);
+        }
+
+        [Fact]
         public void OpenProjectListsEachEntryAndCountsTheProject()
         {
             string dir = Path.Combine(Path.GetTempPath(), "kuineator-tests");
