@@ -59,7 +59,7 @@ namespace Kuineator.Tests
                         return;
                 }
             }
-            Assert.True(false, "no PDF in " + dir + " holds " + marker);
+            Assert.Fail("no PDF in " + dir + " holds " + marker);
         }
 
         [Fact]
