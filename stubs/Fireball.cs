@@ -116,9 +116,9 @@ namespace Fireball.Windows.Forms
 
     /// <summary>
     /// Edits a SyntaxDocument in a text area that breaks rows with '\n': typing changes the
-    /// document, and a change made to the document shows at once with the caret kept. The auto-completion list lies over the text
-    /// at AutoListPosition; double-click, or Enter on a selected item, puts the item in place of
-    /// the word before the caret.
+    /// document, and a change made to the document shows at once with the caret kept. The
+    /// auto-completion list lies over the text at AutoListPosition; double-click, or Enter on a
+    /// selected item, puts the item in place of the word before the caret.
     /// </summary>
     public class CodeEditorControl : UserControl
     {

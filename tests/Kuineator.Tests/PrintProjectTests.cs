@@ -65,10 +65,7 @@ namespace Kuineator.Tests
         [Fact]
         public void OpenProjectListsEachEntryAndCountsTheProject()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "kuineator-tests");
-            Directory.CreateDirectory(dir);
-            string path = Path.Combine(dir, "p.kproj");
-            File.WriteAllText(path, "<a>\nx\nb <c>\n");
+            string path = Ui.ShiftJisFile("p.kproj", "<a>\nx\nb <c>\n");
             using (Kuineator form = Ui.Start())
             {
                 TextWriter console = Console.Out;

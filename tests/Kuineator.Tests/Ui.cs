@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Fireball.Syntax;
 using Fireball.Windows.Forms;
 using Kuineator.Components.Window;
-using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
