@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Fireball.Syntax;
 using Fireball.Windows.Forms;
+using Kuineator.Components;
 using Kuineator.Components.Window;
 using Xunit;
 
@@ -46,6 +47,15 @@ namespace Kuineator.Tests
                 EditWindow tab = NewTab(form);
                 Ui.Type(tab.syntaxDocument1, typed);
                 Assert.Equal(expected, tab.syntaxDocument1.Text);
+            }
+        }
+
+        [Fact]
+        public void BracketPatternTakesEveryArgumentOfAParameterList()
+        {
+            using (Ui.Start())
+            {
+                Assert.Equal(" bc", LexerPrim.Blacket.Match("(a, bc)").Groups[3].Value);
             }
         }
 
