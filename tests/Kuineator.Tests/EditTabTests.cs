@@ -70,6 +70,10 @@ namespace Kuineator.Tests
                 Ui.Click(form, "ファイル", "閉じる");
                 Assert.True(window.IsDisposed);
                 Assert.Equal(ShiftJis("x = 新しい文\r\nend"), File.ReadAllBytes(path));
+                // The closed tab is no longer tracked, so closing all leaves its file alone.
+                File.WriteAllBytes(path, ShiftJis("他で変更"));
+                Ui.Click(form, "ファイル", "すべて閉じる");
+                Assert.Equal(ShiftJis("他で変更"), File.ReadAllBytes(path));
             }
         }
 
