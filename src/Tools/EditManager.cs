@@ -73,6 +73,7 @@ namespace Kuineator.Tools
             {
                 ((EditWindow)pn.ActiveContent).WindowSave();
                 this.tabs.Remove((EditWindow)pn.ActiveContent);
+                pn.ActiveContentChanged -= new EventHandler(((EditWindow)pn.ActiveContent).EditWindow_Deactivate);
                 ((EditWindow)pn.ActiveContent).Dispose();
             }
         }
@@ -94,6 +95,7 @@ namespace Kuineator.Tools
                 if (wk != w)
                 {
                     wk.WindowSave();
+                    pn.ActiveContentChanged -= new EventHandler(wk.EditWindow_Deactivate);
                     wk.Dispose();
                 }
             }
@@ -109,6 +111,7 @@ namespace Kuineator.Tools
             foreach (EditWindow wk in tabs)
             {
                 wk.WindowSave();
+                pn.ActiveContentChanged -= new EventHandler(wk.EditWindow_Deactivate);
                 wk.Dispose();
             }
             this.tabs.RemoveRange(0, this.tabs.Count);
