@@ -27,6 +27,7 @@ namespace Kuineator.Settings
             PrintPreviewDialog dialog = new PrintPreviewDialog();
             dialog.Document = manager.doc_set; 
             dialog.ShowDialog();
+            dialog.Dispose();
         }
 
         /// <summary>
