@@ -53,8 +53,9 @@ namespace Kuineator.Components
                 {
                     // This handles characters of more than two UTF-8 bytes (three for typical kana
                     // or kanji, two for accented Latin). The flag alternates, so one such change
-                    // deletes the character and the next leaves it.
-                    if (Encoding.UTF8.GetByteCount(doc.Lines[row].Substring(pos, 1)) > 2)
+                    // deletes the character and the next leaves it. A deletion that only brings
+                    // such a character to pos is not one of them.
+                    if (Encoding.UTF8.GetByteCount(doc.Lines[row].Substring(pos, 1)) > 2 && ActionJudge(row, pos) != LexerPrim.DELETE)
                     {
                         if (flag)
                             flag = false;

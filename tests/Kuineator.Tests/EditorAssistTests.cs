@@ -74,7 +74,7 @@ namespace Kuineator.Tests
 
         /// <summary>
         /// ActionJudge: an insert and a delete outside strings show the list, a change of the same
-        /// length is an anomaly. InStringJudge: on a"b"c only the b is inside. A brace closed
+        /// length is an anomaly, and a deletion in front of a kanji keeps it. InStringJudge: on a"b"c only the b is inside. A brace closed
         /// earlier on the line no longer hides the list.
         /// </summary>
         [Fact]
@@ -91,6 +91,9 @@ namespace Kuineator.Tests
                 Assert.True(editor.AutoListVisible);
                 doc.Text = "zc";
                 Assert.False(editor.AutoListVisible);
+                doc.Text = "y漢";
+                doc.DeleteRange(new TextRange(0, 0, 1, 0));
+                Assert.Equal("漢", doc.Text);
 
                 bool[] shown = { true, false, false, false, true };
                 doc.Text = "";
