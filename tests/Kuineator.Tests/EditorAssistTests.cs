@@ -74,8 +74,8 @@ namespace Kuineator.Tests
 
         /// <summary>
         /// ActionJudge: an insert and a delete outside strings show the list, a change of the same
-        /// length is an anomaly, and a deletion in front of a kanji keeps it. InStringJudge: on a"b"c only the b is inside. A brace closed
-        /// earlier on the line no longer hides the list.
+        /// length is an anomaly, and a deletion in front of a kanji keeps it. InStringJudge: on
+        /// a"b"c only the b is inside. A brace closed earlier on the line no longer hides the list.
         /// </summary>
         [Fact]
         public void ChangesAreJudgedByPositionQuotesAndBraces()
