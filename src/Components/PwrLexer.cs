@@ -19,7 +19,7 @@ namespace Kuineator.Components
 
         private string[] lines;
 
-        private bool flag = false;
+        private bool multibyteDeleted = false;
 
         /// <summary>
         /// The list is cleared and the first snapshot is taken here, so the first TextChanged
@@ -52,16 +52,16 @@ namespace Kuineator.Components
                 if (pos < doc.Lines[row].Length)
                 {
                     // This handles characters of more than two UTF-8 bytes (three for typical kana
-                    // or kanji, two for accented Latin). The flag alternates, so one such change
-                    // deletes the character and the next leaves it. A deletion that only brings
-                    // such a character to pos is not one of them.
+                    // or kanji, two for accented Latin). multibyteDeleted alternates, so one such
+                    // change deletes the character and the next leaves it. A deletion that only
+                    // brings such a character to pos is not one of them.
                     if (Encoding.UTF8.GetByteCount(doc.Lines[row].Substring(pos, 1)) > 2 && ActionJudge(row, pos) != LexerPrim.DELETE)
                     {
-                        if (flag)
-                            flag = false;
+                        if (multibyteDeleted)
+                            multibyteDeleted = false;
                         else
                         {
-                            flag = true;
+                            multibyteDeleted = true;
                             doc.DeleteRange(new TextRange(pos, row, pos + 1, row));
                         }
                     }
