@@ -305,12 +305,12 @@ namespace Kuineator.Components
         /// </summary>
         private bool InJudge(int row,int pos)
         {
-            bool eqCheck = false;
+            bool emptyRow = false;
             if (doc.Lines[row] == "")
             {
                 row--;
                 pos = doc.Lines[row].Length-1;
-                eqCheck = true;
+                emptyRow = true;
             }
             else
             {
@@ -320,9 +320,9 @@ namespace Kuineator.Components
                     return true;
             }
                 
-            // pr is true while outside braces. A '{' inside a string is ignored. A '}' always
-            // closes, and sta moves to it so string scanning restarts there.
-            bool pr = true;
+            // A '{' inside a string is ignored. A '}' always closes, and sta moves to it so string
+            // scanning restarts there.
+            bool outsideBraces = true;
             int sta = 0;
             int wk = 0;
             for (int i = 0; i < row; i++)
@@ -331,12 +331,12 @@ namespace Kuineator.Components
                 sta = 0;
                 while (wk < doc.Lines[i].Length)
                 {
-                    if (pr)
+                    if (outsideBraces)
                     {
                         wk = doc.Lines[i].IndexOf('{', wk);
                         if (wk == -1) break;
                         if (!InStringJudge(i, wk, sta))
-                            pr = false;
+                            outsideBraces = false;
                         wk++;
                     }
                     else
@@ -345,7 +345,7 @@ namespace Kuineator.Components
                         if (wk == -1) break;
                         sta = wk;
                         wk++;
-                        pr = true;
+                        outsideBraces = true;
                     }
                 }
             }
@@ -354,12 +354,12 @@ namespace Kuineator.Components
             wk = 0;
             while (wk < pos)
             {
-                if (pr)
+                if (outsideBraces)
                 {
                     wk = doc.Lines[row].IndexOf('{', wk);
                     if (wk == -1 || wk > pos) break;
                     if (!InStringJudge(row, wk, sta))
-                        pr = false;
+                        outsideBraces = false;
                     wk++;
                 }
                 else
@@ -368,12 +368,12 @@ namespace Kuineator.Components
                     if (wk == -1 || wk > pos) break;
                     sta = wk;
                     wk++;
-                    pr = true;
+                    outsideBraces = true;
                 }
             }
-            if(eqCheck)
-                return !pr;
-            else if(pr)
+            if(emptyRow)
+                return !outsideBraces;
+            else if(outsideBraces)
                 return InStringJudge(row, pos, sta);
             return true;
         }
