@@ -400,29 +400,29 @@ namespace Kuineator.Components
                 {
                     if (i == start)
                         i--;
-                    int two = this.doc.Lines[row].IndexOf('"', i + 1);
-                    int one = this.doc.Lines[row].IndexOf('\'', i + 1);
-                    if (two < one)
+                    int doubleQuote = this.doc.Lines[row].IndexOf('"', i + 1);
+                    int singleQuote = this.doc.Lines[row].IndexOf('\'', i + 1);
+                    if (doubleQuote < singleQuote)
                     {
-                        if (two > -1)
+                        if (doubleQuote > -1)
                         {
-                            i = two;
+                            i = doubleQuote;
                             mode = 1;
                         }
                         else
                         {
-                            i = one;
+                            i = singleQuote;
                             mode = 2;
                         }
                     }
-                    else if (one > -1)
+                    else if (singleQuote > -1)
                     {
-                        i = one;
+                        i = singleQuote;
                         mode = 2;
                     }
                     else
                     {
-                        i = two;
+                        i = doubleQuote;
                         mode = 1;
                     }
                 }
