@@ -17,11 +17,11 @@ namespace Kuineator.Tools
     /// </summary>
     class EditManager
     {
-        WeifenLuo.WinFormsUI.Docking.DockPanel pn;
+        DockPanel pn;
 
         List<EditWindow> tabs;
 
-        public EditManager(WeifenLuo.WinFormsUI.Docking.DockPanel p)
+        public EditManager(DockPanel p)
         {
             this.pn = p;
             this.tabs = new List<EditWindow>();
