@@ -55,7 +55,8 @@ namespace Kuineator.Components
                     // or kanji, two for accented Latin). multibyteDeleted alternates, so one such
                     // change deletes the character and the next leaves it. A deletion that only
                     // brings such a character to pos is not one of them.
-                    if (Encoding.UTF8.GetByteCount(doc.Lines[row].Substring(pos, 1)) > 2 && ActionJudge(row, pos) != LexerPrim.DELETE)
+                    if (Encoding.UTF8.GetByteCount(doc.Lines[row].Substring(pos, 1)) > 2
+                        && ActionJudge(row, pos) != LexerPrim.DELETE)
                     {
                         if (multibyteDeleted)
                             multibyteDeleted = false;
